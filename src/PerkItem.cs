@@ -106,9 +106,9 @@ public class PerkItem : MonoBehaviour {
     private void UpdateItem() {
         status = UserProfile.main.GetItem(name) != "None";
         unequipButton.gameObject.SetActive(status);
-        // Compares against the base price, not the discounted one. With discount 0.25 the cost is
-        // 75, yet 80 coins is still too few to show Equip.
-        if (UserProfile.main.Get("Coins") < costPerPerk) {
+        // Compares against the discounted price that Equip charges: with discount 0.25, 80 coins
+        // show Equip.
+        if (UserProfile.main.Get("Coins") < GetCost()) {
             equipButton.gameObject.SetActive(false);
             
         } else {

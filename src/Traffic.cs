@@ -48,9 +48,8 @@ public class Traffic : MonoBehaviour {
 	void Update () {
 		deltaDistance = Player.main.GetDistance() - deltaDistance;	
 		
-		// Clamping with the current velocity as the lower bound means velocity never drops, and
-		// never exceeds 2.
-		velocity = Mathf.Clamp(velocity + (deltaDistance * velocityMultiplier - velocity) * SmartTime.deltaTime, velocity, 2.0f);
+		// Eases toward the runner's progress, between 0 and 2.
+		velocity = Mathf.Clamp(velocity + (deltaDistance * velocityMultiplier - velocity) * SmartTime.deltaTime, 0, 2.0f);
 		deltaDistance = Player.main.GetDistance();
 
 		progress -= velocity * SmartTime.deltaTime;
