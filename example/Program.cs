@@ -66,8 +66,8 @@ public static class Program {
 				PlayerSwitcher.UpdateAll();
 				break;
 			case "set":
-				string key = line.Substring(4, line.LastIndexOf(' ') - 4), value = w[w.Length - 1];
-				if (int.TryParse(value, out int number)) UserProfile.main.Set(key, number); else UserProfile.main.SetItem(key, value);
+				string[] kv = rest.Split('=');
+				if (int.TryParse(kv[1], out int number)) UserProfile.main.Set(kv[0], number); else UserProfile.main.SetItem(kv[0], kv[1]);
 				break;
 			case "pause": SmartTime.pause = w[1] == "on"; break;
 			case "mute": AudioLogic.mute = w[1] == "on"; break;

@@ -120,8 +120,8 @@ public static class Scene {
 		Add<Test>("Swipe");
 
 		Road(0, -10, 0, 60, 100, 60);
-		for (int i = 0; i < 5; i++) Box(Add<Coin>("Coin", null, 0, 0.25f, 10 + i).gameObject, 0.3f, 0.3f, 0.3f);
-		Box(Add<Coin>("Coin", null, 0.45f, 0.25f, 20).gameObject, 0.3f, 0.3f, 0.3f);
+		for (int i = 0; i < 5; i++) MakeCoin(0, 10 + i);
+		MakeCoin(0.45f, 20);
 		foreach (float z in new[] { 30f, 45f }) {
 			Transform barrier = Add<Animation>("Barrier", null, 0, 0, z).transform;
 			GameObject block = Make("Block", barrier);
@@ -159,6 +159,12 @@ public static class Scene {
 		cam.staticScene = Make("Static Scene");
 		FrameLoop.EndLoad();
 		NavigationButton.PageFunction("Menu");
+	}
+
+	public static Coin MakeCoin (float x, float z) {
+		Coin coin = Add<Coin>("Coin", null, x, 0.25f, z);
+		Box(coin.gameObject, 0.3f, 0.3f, 0.3f);
+		return coin;
 	}
 
 	static Transform Shot (string name, Transform op, float y, float z, float fov) {

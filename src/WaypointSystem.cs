@@ -19,11 +19,12 @@ public class WaypointSystem : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The segment moves on once the runner has passed its end; the last one goes on straight.
+	/// The segment moves on once the runner has passed its end, the line that halves the turn
+	/// there; the last one goes on straight.
 	/// </summary>
 	private int GetSegment () {
 		int i = 0;
-		while (i < waypoints.Length - 2 && Vector3.Dot(GetTarget().position - waypoints[i + 1].position, GetDirection(i)) > 0) {
+		while (i < waypoints.Length - 2 && Vector3.Dot(GetTarget().position - waypoints[i + 1].position, GetDirection(i) + GetDirection(i + 1)) > 0) {
 			i++;
 		}
 		return i;
