@@ -50,6 +50,10 @@ public class RunTests {
 		Assert.Equal("Double Multiplier!", HUDNotifier.main.label.text);
 		Game.Do("run 30");
 		Assert.Equal(2 * (p.GetDistance() - distance), Score.main.Get() - score, 1);
+		Game.Do("powerup Magnet 5");
+		Coin beside = Scene.MakeCoin(0.45f, p.transform.position.z + 2);
+		Game.Do("run 30");
+		Assert.False(beside);
 		Game.Do("set Rocket=2");
 		Game.Do("powerup Rocket 5");
 		Assert.True(Shown("UI Root/HUD/Rocket/Bar") && p.animator.GetBool("Fly"));
