@@ -51,7 +51,7 @@ public static class Program {
 			case "touch": Touch(new Vector2(float.Parse(w[1]), float.Parse(w[2])), new Vector2(float.Parse(w[3]), float.Parse(w[4])), int.Parse(w[5])); break;
 			case "platform": Application.platform = Enum.Parse<RuntimePlatform>(w[1]); break;
 			case "click":
-				Transform button = GameObject.Find("UI Root").transform.Find(rest);
+				Transform button = Find("UI Root/" + rest);
 				if (button && button.gameObject.activeInHierarchy) button.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 				else Console.WriteLine("No button " + rest + " is shown");
 				break;
@@ -94,8 +94,7 @@ public static class Program {
 			Console.WriteLine("Nothing there");
 			return;
 		}
-		Vector3 f = t.forward;
-		string line = indent + t.name + " at " + t.position + " yaw " + (Mathf.Atan2(f.x, f.z) * Mathf.Rad2Deg).ToString("0") + (t.gameObject.activeSelf ? "" : " inactive");
+		string line = indent + t.name + " at " + t.position + " yaw " + Yaw(t) + (t.gameObject.activeSelf ? "" : " inactive");
 		if (t.GetComponent<AudioSource>()) line += " volume " + t.audio.volume.ToString("0.##") + (t.audio.isPlaying ? " playing" : " paused");
 		if (t.GetComponent<Camera>()) line += " fov " + t.camera.fieldOfView.ToString("0.#");
 		Console.WriteLine(line);
@@ -119,7 +118,7 @@ public static class Program {
 			string at = path + child.name;
 			if (child.GetComponent<UILabel>()) s += " " + at + " \"" + child.GetComponent<UILabel>().text + "\"";
 			else if (child.GetComponent<NavigationButton>() || child.GetComponent<BuyButton>()) s += " [" + at + "]";
-			else if (child.GetComponent<UISprite>()) s += " " + at + (child.GetComponent<UISprite>().fillAmount < 1 ? " " + (child.GetComponent<UISprite>().fillAmount * 100).ToString("0") + "%" : "");
+			else if (child.GetComponent<UISprite>() is UISprite sprite && sprite) s += " " + at + (sprite.fillAmount < 1 ? " " + (sprite.fillAmount * 100).ToString("0") + "%" : "");
 			s += Widgets(child, at + "/");
 		}
 		return s;
@@ -127,6 +126,10 @@ public static class Program {
 
 	static string BoxStatus () {
 		Transform box = GameObject.Find("Box").transform;
-		return "box at " + box.position + " place " + WaypointSystem.main.GetXPosition().ToString("0.00") + " yaw " + (Mathf.Atan2(box.forward.x, box.forward.z) * Mathf.Rad2Deg).ToString("0");
+		return "box at " + box.position + " place " + WaypointSystem.main.GetXPosition().ToString("0.00") + " yaw " + Yaw(box);
+	}
+
+	static string Yaw (Transform t) {
+		return (Mathf.Atan2(t.forward.x, t.forward.z) * Mathf.Rad2Deg).ToString("0");
 	}
 }

@@ -35,8 +35,6 @@ namespace UnityEngine {
 		public static float Dot (Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
 		public static float Distance (Vector3 a, Vector3 b) { return (a - b).magnitude; }
 		public static Vector3 Lerp (Vector3 a, Vector3 b, float t) { return a + (b - a) * Mathf.Clamp01(t); }
-		public static implicit operator Vector2 (Vector3 v) { return new Vector2(v.x, v.y); }
-		public static implicit operator Vector3 (Vector2 v) { return new Vector3(v.x, v.y, 0); }
 		internal N.Vector3 N { get { return new N.Vector3(x, y, z); } }
 		public override string ToString () { return "(" + x.ToString("0.##") + ", " + y.ToString("0.##") + ", " + z.ToString("0.##") + ")"; }
 	}

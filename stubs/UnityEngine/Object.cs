@@ -51,7 +51,6 @@ namespace UnityEngine {
 		public int layer;
 		public bool activeSelf { get; private set; }
 		public Transform transform { get; private set; }
-		public GameObject gameObject { get { return this; } }
 		public bool activeInHierarchy { get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
 		public GameObject (string name) {
@@ -193,7 +192,6 @@ namespace UnityEngine {
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		public void Rotate (float x, float y, float z) {
 			localRotation = localRotation * Quaternion.Euler(x, y, z);
