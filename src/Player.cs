@@ -82,7 +82,6 @@ public class Player : MonoBehaviour {
     public static int PlayerDeaths = 0;
 
     
-    [HideInInspector]
     void Awake() {
         startPosition = transform.position;
         startRotation = transform.rotation;
