@@ -775,9 +775,8 @@ public class Player : MonoBehaviour {
 
         
     
-    public void SetPowerUpMode(string m, float d) {
+    public void SetPowerUpMode(string m, float duration) {
         
-        float duration = d;
         // Effects start only when the power-up isn't already running. A new pickup replaces the
         // expiry rather than adding to it.
         if (!IsPUActive(m)) {
