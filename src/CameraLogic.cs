@@ -59,7 +59,7 @@ public class CameraLogic : MonoBehaviour {
 		camera.fieldOfView = fov;
 		// Shake lasts tremorDelay seconds after Tremor(); -999 keeps it off until called.
 		if (tremorStart + tremorDelay > SmartTime.time) {
-			transform.position += new Vector3(Random.Range(-1f,1f), Random.Range(-1f,1f), Random.Range(-1f,1f)) * tremor.Evaluate(SmartTime.time - tremorStart) * SmartTime.deltaTime * 1f;
+			transform.position += new Vector3(Random.Range(-1f,1f), Random.Range(-1f,1f), Random.Range(-1f,1f)) * tremor.Evaluate(SmartTime.time - tremorStart) * SmartTime.deltaTime;
 		}
 	}
 	

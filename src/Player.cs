@@ -709,7 +709,7 @@ public class Player : MonoBehaviour {
 
         // Only the character bonus share is added here. Example: 50 coins earned with coinsBonus
         // 0.2 adds 10, and with no bonus it adds 0.
-        int earnedCoins = Mathf.FloorToInt(UserProfile.main.Get("EarnedCoins") * 1f * coinsBonus);
+        int earnedCoins = Mathf.FloorToInt(UserProfile.main.Get("EarnedCoins") * coinsBonus);
         UISystem.main.UpdateCoinsEarnedGO(UserProfile.main.Get("EarnedCoins"), earnedCoins);
         // Compared before BestScore is overwritten below, or the flag could never be set.
         if (UserProfile.main.Get("BestScore") < Score.main.Get()) {
